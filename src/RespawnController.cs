@@ -18,7 +18,7 @@ public class RespawnController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        mostrarReloj();
     }
 
     /// <summary>
