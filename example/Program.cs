@@ -174,12 +174,13 @@ public static class Program
 
     /// <summary>
     /// One builder for both modes; the race also has the finish, and its clocks are out from the
-    /// start as bonuses along the route.
+    /// start as bonuses along the route. A used place is never given back, so there are more places
+    /// than a match can use up.
     /// </summary>
     static void BuildGame(bool race)
     {
-        UIController ui = Make("UI").AddComponent<UIController>();
         ParkController park = Make("Vehiculo").AddComponent<ParkController>();
+        UIController ui = Make("UI").AddComponent<UIController>();
         RespawnController respawn = Make("Respawns").AddComponent<RespawnController>();
         respawn.helperArrow = Make("Flecha").AddComponent<Helper>();
         park.respawnController = respawn;
@@ -193,14 +194,14 @@ public static class Program
         {
             Make("ColliderBody", camion.transform).AddComponent<Collider>();
         }
-        respawn.listaRespawns = new GameObject[6];
+        respawn.listaRespawns = new GameObject[40];
         for (int i = 0; i < respawn.listaRespawns.Length; i++)
         {
             respawn.listaRespawns[i] = Make("Lugar" + (i + 1), respawn.transform, false);
             GameObject holder = Make("Parada" + (i + 1), respawn.listaRespawns[i].transform);
             GameObject zona = Trigger("Zona" + (i + 1), holder.transform, true);
             zona.tag = "RespawnPoint";
-            zona.transform.position = new Vector3(30 * i - 75, 0, 40);
+            zona.transform.position = new Vector3((float)(100 * Math.Sin(i)), 0, (float)(100 * Math.Cos(i)));
             zona.AddComponent<ZonaAparc>();
             zona.AddComponent<Renderer>();
             Make("Turista" + (i + 1), holder.transform);
