@@ -10,7 +10,7 @@ using Xunit;
 /// Each test plays from the menu, as a player does, with the example's scenes and commands, from a
 /// clean state: nothing saved and GlobalVars as at start.
 /// </summary>
-public abstract class PlayerTest
+public abstract class PlayerTest : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
 
@@ -28,6 +28,14 @@ public abstract class PlayerTest
         Time.timeScale = 1;
         AudioListener.pause = false;
         Console.SetOut(log);
+    }
+
+    /// <summary>
+    /// The player logs what a script throws and goes on, as Unity does; no test may hide one.
+    /// </summary>
+    public void Dispose()
+    {
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     protected static void Play(params string[] commands)
