@@ -174,8 +174,8 @@ public static class Program
 
     /// <summary>
     /// One builder for both modes; the race also has the finish, and its clocks are out from the
-    /// start as bonuses along the route. A used place is never given back, so there are more places
-    /// than a match can use up.
+    /// start as bonuses along the route. A used place is never given back; once all are used no
+    /// zone comes.
     /// </summary>
     static void BuildGame(bool race)
     {

@@ -23,10 +23,20 @@ public class RespawnController : MonoBehaviour
 
     /// <summary>
     /// Picks a random zone other than the last one. A zone whose first child has fewer than two
-    /// children is skipped by picking again. Mode 0 also places a clock, and the helper arrow is
-    /// retargeted after activation.
+    /// children is skipped by picking again, and when none is left nothing is spawned. Mode 0 also
+    /// places a clock, and the helper arrow is retargeted after activation.
     /// </summary>
     public void respawnNewPlace() {
+        // Once no place but the last one has two children left, there is none to pick.
+        bool quedan = false;
+        for (int i = 0; i < listaRespawns.Length; i++)
+        {
+            quedan = quedan || (i != lastRespawn && listaRespawns[i].gameObject.transform.GetChild(0).GetChildCount() >= 2);
+        }
+        if (!quedan)
+        {
+            return;
+        }
         int r = Random.Range(0,listaRespawns.Length);
 
         // The redraw needs at least two entries in listaRespawns to find a different index.

@@ -25,7 +25,7 @@ public class UIController : MonoBehaviour
         moneyPickedBar.text = string.Empty + GlobalVars.coinsEarned;
 
         tiempoCircuito = 0;
-        if (PlayerPrefs.GetInt("modoJuego", 1) == 0)
+        if (PlayerPrefs.GetInt("modoJuego", 0) == 0)
         {
         }
         else {

@@ -73,19 +73,21 @@ public class GameTests : PlayerTest
     }
 
     [Fact]
-    public void NewZonesSkipUsedPlacesAndNeverRepeatTheLast()
+    public void NewZonesSkipUsedPlacesAndStopWhenAllAreUsed()
     {
         StartGame(0);
         HashSet<string> used = new HashSet<string>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 40; i++)
         {
             Assert.True(used.Add(Zona.name));
-            Play("drive " + Zona.name, "wait 4.98");
+            Play("drive " + Relojes.First(r => r.activeSelf).name, "drive " + Zona.name, "wait 4.98");
             Assert.Equal(i, GlobalVars.peoplePicked);
             Play("wait 0.02");
             Assert.Equal(i + 1, GlobalVars.peoplePicked);
         }
-        Assert.DoesNotContain(Zona.name, used);
+        Assert.Null(Zona);
+        Play("wait 1");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
